@@ -115,7 +115,7 @@ public class Bullet : MonoBehaviour
         {
             BulletItem item = collision.gameObject.GetComponent<BulletItem>();
             GameObject smokeObj = Instantiate(m_hitSmokePuffPrefab, collision.gameObject.transform.position, Quaternion.identity);
-            if(item.BulletType == BULLET_TYPE.GREEN)
+            if(item.BulletType == BULLET_TYPE.GREEN_BULLET)
             {
                 GameController.Instance.AddNumBullet(GameDefine.GREEN_BULLET);
                 smokeObj.GetComponent<ParticleSystem>().startColor = new Color(0.13648954f, 0.99215686f, 0.0f, 0.6f);

@@ -1,5 +1,5 @@
 /*
- * Log takes a tag and text and discards both, so every logging call produces no output.
+ * Log writes the tag and the text through Debug.Log.
  */
 using UnityEngine;
 
@@ -7,5 +7,6 @@ public class LSDebug
 {
     public static void Log(string tag, string text)
     {
+        Debug.Log(tag + " " + text);
     }
 }

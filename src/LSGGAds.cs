@@ -157,8 +157,8 @@ public class LSGGAds : MonoBehaviour {
     #region AD Interstitial ADS
 
     /// <summary>
-    /// Creates a fresh interstitial and starts loading it; nothing reloads after an ad is shown, so
-    /// the caller must call this again to have another one ready.
+    /// Creates a fresh interstitial and starts loading it; the closed handler calls it again, so
+    /// another one is ready after an ad is shown.
     /// </summary>
     public void RequestInterstitial () {
         if (!LSValueConfigs.LSAdsConfig.m_isEnableInterstitial)
@@ -220,10 +220,11 @@ public class LSGGAds : MonoBehaviour {
     }
 
     /// <summary>
-    /// Closing does not request a new interstitial, unlike the rewarded video close handler.
+    /// Closing requests the next interstitial, as the rewarded video close handler does.
     /// </summary>
     private void HandleOnAdClosedInterstitialAd (object sender, System.EventArgs args) {
         LSDebug.Log("LS ADS", "HandleAdClosed event received");
+        RequestInterstitial();
     }
 
     private void HandleOnAdLeavingApplicationInterstitialAd (object sender, System.EventArgs args) {

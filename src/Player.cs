@@ -29,7 +29,7 @@ public class Player : MonoBehaviour {
 
     void Update()
     {
-        if (GameController.Instance.GGameState != GameState.INGAMEPLAY)
+        if (GameController.Instance.GGameState != GameState.PLAYING)
             return;
 
         if (PlayerProfile.Instance.NumBullet <= 0 || !GameController.Instance.IsCanShoot)

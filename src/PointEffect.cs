@@ -30,7 +30,7 @@ public class PointEffect : MonoBehaviour
 
     public void SetBulletItem(BULLET_TYPE type)
     {
-        if (type == BULLET_TYPE.ADD_BULLET)
+        if (type == BULLET_TYPE.GREEN_BULLET)
         {
             m_txtPoint.text = "+"+2;
             m_txtPoint.color = Color.green;

@@ -74,6 +74,7 @@ public class UIManager : MonoBehaviour
         m_gameoverCount = 0;
         OnUIMainGame();
         LSDebug.Log("LS Game Core", "Init New Scene");
+        Singleton<LannoZo>.Instance.AddCallBackVideoLoadState(isLoaded => LSDebug.Log("LS Game Core", "Video load state: " + isLoaded));
         Singleton<LannoZo>.Instance.InitFromOnStart();
         Singleton<LannoZo>.Instance.ShowAdsBanner();
         LSDebug.Log("LS Game Core", "Call Show Ads");
@@ -287,6 +288,7 @@ public class UIManager : MonoBehaviour
             
         
         AddAudioSrcToPlay(m_clipBttClick);
+        LannoZo.s_lSFacebook.OnShared = isShared => LSDebug.Log("LS Game Core", "Share result: " + isShared);
         LannoZo.s_lSFacebook.CallShare();
     }
 

@@ -18,7 +18,7 @@ public class WeaponSkin : MonoBehaviour {
         for (int i = 0; i < m_Btts.Count; i++) {
             string text = string.Empty;
             var color = Color.cyan;
-            if(PlayerProfile.Instance.GetSkin(i) == WeaponSkinStt.LOCKED) {
+            if(PlayerProfile.Instance.GetSkin(i) == WeaponSkinStt.NON_ACTIVE) {
                 color = new Color(0.4070045f, 0.7f, 0f, 1f);
                 text = "BUY";
             }
@@ -52,7 +52,7 @@ public class WeaponSkin : MonoBehaviour {
     }
 
     public void ButtonOnClick(int idx) {
-        if (PlayerProfile.Instance.GetSkin(idx) == WeaponSkinStt.LOCKED)
+        if (PlayerProfile.Instance.GetSkin(idx) == WeaponSkinStt.NON_ACTIVE)
         {
             BuySkin(idx);
         }
