@@ -43,8 +43,14 @@ public static class Host
             case "hit": Hit(words[1]); break;
             case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
             case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
-            case "click": Engine.Invoke(() => Click(words[1], (int)Arg(2, 0))); break;
-            case "call": Engine.Invoke(() => Call(words[1])); break;
+            case "click":
+                Engine.Invoke(() => Click(words[1], (int)Arg(2, 0)));
+                Engine.Frame(FrameTime);
+                break;
+            case "call":
+                Engine.Invoke(() => Call(words[1]));
+                Engine.Frame(FrameTime);
+                break;
             default: Console.Error.WriteLine("Unknown command: " + line); break;
         }
         return true;
