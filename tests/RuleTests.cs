@@ -37,13 +37,18 @@ public class RuleTests : GameTest
         var seen = new List<string>();
         var levels = new List<int>();
         var hardPoint = new List<float>();
+        var moving = new HashSet<string>();
         for (int i = 0; i < 5; i++)
         {
             seen.Add(Engine.Components.OfType<Opponent>().Last().name);
             levels.Add(Game.OppLevel);
             var x = Live("HardPoint").transform.position.x;
+            var parts = Engine.Components.Where(c => c is ObjectRotate || c is ObjectScale || c is ObjectMovement).ToList();
+            var poses = parts.Select(Pose).ToList();
             Run("wait 0.5");
             hardPoint.Add(Live("HardPoint").transform.position.x - x);
+            Assert.All(parts.Zip(poses), part => Assert.NotEqual(part.Second, Pose(part.First)));
+            moving.UnionWith(parts.Select(c => c.GetType().Name));
             Run("tap", "hit Bullet", "hit 10Point", "wait 3");
         }
         var first = new[] { "Board A", "Board B", "Board C" };
@@ -53,7 +58,10 @@ public class RuleTests : GameTest
         Assert.Contains(seen[4], first);
         Assert.Equal(new[] { 0, 1, 1, 2, 0 }, levels);
         Assert.Equal(new[] { false, false, false, true, false }, hardPoint.Select(dx => dx != 0));
+        Assert.Equal(3, moving.Count);
     }
+
+    static string Pose(Component c) { return c.transform.position + " " + c.transform.eulerAngles + " " + c.transform.localScale; }
 
     [Fact]
     public void Taps_InTheTopBarWithNoBulletsBeforeTheOpponentIsReadyOrInTheTutorialDoNothing()
