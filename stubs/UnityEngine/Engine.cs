@@ -212,15 +212,8 @@ namespace UnityEngine
 
         static void DestroyNow(Object obj)
         {
-            if (obj.m_destroyed) return;
-            if (!(obj is GameObject go))
-            {
-                var c = (Component)obj;
-                c.m_destroyed = true;
-                c.m_go.m_components.Remove(c);
-                s_components.Remove(c);
-                return;
-            }
+            var go = (GameObject)obj;
+            if (go.m_destroyed) return;
             go.m_destroyed = true;
             go.transform.parent?.m_children.Remove(go.transform);
             foreach (var child in go.transform.m_children.ToList()) DestroyNow(child.gameObject);

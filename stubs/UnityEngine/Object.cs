@@ -37,9 +37,7 @@ namespace UnityEngine
         }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var go = original as GameObject ?? (original as Component).gameObject;
-            var copy = Engine.Clone(go, position);
-            return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
+            return Engine.Clone(original as GameObject, position) as T;
         }
         public static T FindObjectOfType<T>() where T : Object
         {
