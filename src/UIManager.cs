@@ -114,6 +114,7 @@ public class UIManager : MonoBehaviour
 
         UpdateBulletListUI();
         UpdateScoreUI();
+        m_txtScoreIngame.text = "Score " + PlayerProfile.Instance.Score;
         m_txtCoinIngame.text = "0";
     }
 

@@ -43,9 +43,10 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Play_OpensTheGameWithFullBulletsAndAnOpponentThatRisesToShoot()
+    public void Play_OpensANewGameAtScoreZeroWithFullBulletsAndAnOpponentThatRisesToShoot()
     {
         Boot();
+        Run("click play", "wait 3", "tap", "hit 5Point", "wait 3", "click home");
         var sky = Live("Sky").GetComponent<SpriteRenderer>();
         var before = sky.color;
         Run("click play");
