@@ -117,7 +117,7 @@ public static class Host
         }
     }
 
-    /// <summary>What a player sees: the open panels with their animator state and contents.</summary>
+    /// <summary>What a player sees: the open panels with their animator state and contents, and the world's objects that hold what is drawn or hit.</summary>
     public static string Screen()
     {
         var text = new StringBuilder();
@@ -126,19 +126,20 @@ public static class Host
         {
             if (root.GetComponent<LoadingEffect>() != null || root.name == "Canvas")
                 for (int i = 0; i < root.transform.childCount; i++) Describe(root.transform.GetChild(i).gameObject, text);
-            else if (Engine.Components.Any(c => (c is Opponent || c is PointEffect || c is Player || c is Bullet) && IsUnder(c.transform, root.transform)))
-                Describe(root, text);
+            else if (Engine.Components.Any(c => (c is SpriteRenderer || c is ParticleSystem || c is Collider2D || c is PointEffect || c is CameraShake) && IsUnder(c.transform, root.transform)))
+                Describe(root, text, world: true);
         }
         return text.ToString();
     }
 
     static bool IsUnder(Transform t, Transform root) { return t == root || (t.parent != null && IsUnder(t.parent, root)); }
 
-    static void Describe(GameObject go, StringBuilder text)
+    static void Describe(GameObject go, StringBuilder text, bool world = false)
     {
         if (!go.activeInHierarchy) return;
         var animator = go.GetComponent<Animator>();
         text.Append(go.name).Append(animator != null && animator.CurrentState != null ? " [" + animator.CurrentState + "]" : "").Append(':');
+        if (world) Place(go.transform, true, text);
         foreach (var c in Engine.Components.Where(c => c.gameObject.activeInHierarchy && IsUnder(c.transform, go.transform)))
         {
             if (c is Animator row && row.name == "Bullets")
@@ -149,8 +150,25 @@ public static class Host
             else if (c is Image bar && bar.name == "Bar") text.AppendFormat(CultureInfo.InvariantCulture, " bar {0:0}%", bar.fillAmount * 100);
             else if (c is Canvas canvas) text.Append(" order ").Append(canvas.sortingOrder);
             else if (c is Player player) text.Append(" gun=").Append(player.GetComponent<SpriteRenderer>().sprite?.name);
-            else if (c is Opponent) text.Append(" at ").Append(c.transform.position);
         }
         text.Append('\n');
+    }
+
+    /// <summary>A world object's position, then each active object under it by name; rotation, scale and sprite colour where not the defaults.</summary>
+    static void Place(Transform t, bool root, StringBuilder text)
+    {
+        if (!root) text.Append(' ').Append(t.name);
+        Show(text, "at", root ? t.position : t.localPosition, root ? null : Vector3.zero.ToString());
+        Show(text, "rot", t.localEulerAngles, Vector3.zero.ToString());
+        Show(text, "scale", t.localScale, Vector3.one.ToString());
+        var sprite = t.GetComponent<SpriteRenderer>();
+        if (sprite != null && sprite.color != Color.white) text.Append(' ').Append(sprite.color);
+        for (int i = 0; i < t.childCount; i++)
+            if (t.GetChild(i).gameObject.activeSelf) Place(t.GetChild(i), false, text);
+    }
+
+    static void Show(StringBuilder text, string what, Vector3 value, string otherwise)
+    {
+        if (value.ToString() != otherwise) text.Append(' ').Append(what).Append(' ').Append(value);
     }
 }

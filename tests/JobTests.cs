@@ -94,7 +94,7 @@ public class JobTests : GameTest
         Play();
         var first = Engine.Components.OfType<Opponent>().Single();
         Run("tap", "hit 10Point");
-        Assert.Equal("PointEffect: \"+10 PERFECT\"", Panel("PointEffect"));
+        Assert.EndsWith(" Text \"+10 PERFECT\"", Panel("PointEffect"));
         Run("wait 1.1");
         Assert.Contains("\"Score 10\"", Panel("InGame"));
         Assert.Equal(10, Profile.Score);
@@ -111,7 +111,7 @@ public class JobTests : GameTest
         Play();
         Run("tap", "tap", "tap", "hit Bullet");
         Assert.Equal(4, Profile.NumBullet);
-        Assert.Equal("PointEffect: \"+2\"", Panel("PointEffect"));
+        Assert.EndsWith(" Text \"+2\"", Panel("PointEffect"));
         Run("hit Coin", "wait 0.5");
         Assert.Equal(5, Profile.Coin);
         Assert.Contains("\"5\"", Panel("InGame"));

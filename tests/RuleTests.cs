@@ -16,7 +16,7 @@ public class RuleTests : GameTest
         Assert.Equal(Scenes.BulletRow, Profile.NumBullet);
         Run("tap", "tap", "tap", "hit Bullet");
         Assert.Equal(Scenes.BulletRow, Profile.NumBullet);
-        Assert.Contains("PointEffect: \"+5\"", Screen);
+        Assert.Contains(" Text \"+5\"\n", Screen);
     }
 
     [Fact]
@@ -24,7 +24,7 @@ public class RuleTests : GameTest
     {
         Play();
         Run("tap", "hit 5Point");
-        Assert.Equal("PointEffect: \"+5 SWISH\"", Panel("PointEffect"));
+        Assert.EndsWith(" Text \"+5 SWISH\"", Panel("PointEffect"));
         Run("wait 3", "tap", "hit 2Point", "wait 1");
         Assert.Contains("\"+2 GREAT\"", Screen);
         Assert.Equal(7, Profile.Score);
