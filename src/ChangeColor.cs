@@ -30,10 +30,10 @@ public class ChangeColor : MonoBehaviour
     {
         if(m_fadeStart < m_fadeTime)
         {
-            m_fadeStart +=Time.deltaTime * m_fadeTime;
+            m_fadeStart +=Time.deltaTime;
             foreach (SpriteRenderer sprite in m_spChangeList)
             {
-                sprite.color = Color.Lerp(sprite.color, m_colorTarget, m_fadeStart);
+                sprite.color = Color.Lerp(sprite.color, m_colorTarget, m_fadeStart / m_fadeTime);
             }
 
         }
@@ -46,7 +46,7 @@ public class ChangeColor : MonoBehaviour
     public void ChangeCololCall()
     {
         Color color = m_colors[Random.Range(0, m_colors.Count)];
-        while (m_colorTarget == color)
+        while (m_colorTarget == color && m_colors.Exists(c => c != color))
         {
             color = m_colors[Random.Range(0, m_colors.Count)];
         }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -167,6 +169,18 @@ public class RuleTests : GameTest
         Assert.DoesNotContain("Ad shown: banner", Out.ToString());
         Run("click rate");
         Assert.Equal("2", Engine.LastOpenedUrl);
+    }
+
+    [Fact]
+    public void Background_WithOneColourStillStartsEveryGame()
+    {
+        Boot();
+        var background = Engine.Components.OfType<ChangeColor>().Single();
+        var colors = (List<Color>)typeof(ChangeColor).GetField("m_colors", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(background);
+        colors.RemoveRange(1, colors.Count - 1);
+        var games = Task.Run(() => Run("click play", "click home", "click play"));
+        Assert.True(games.Wait(TimeSpan.FromSeconds(10)), "the second game hangs picking the background colour");
+        Assert.Equal(GameState.PLAYING, Game.GGameState);
     }
 
     [Fact]
