@@ -32,7 +32,7 @@ public class PanelPopUp : MonoBehaviour
 
     public void BttClick()
     {
-        UIManager.Instance.PlayBttOnClick();
+        UIManager.Instance.AddAudioSrcToPlay();
         if(OnButtonClick != null)
         {
             OnButtonClick();

@@ -163,6 +163,7 @@ public class JobTests : GameTest
         Assert.Contains("\"Are you having fun?\"", Panel("PopUp"));
         Run("click popup");
         Assert.Equal("https://store.example.com/app/shooter", Engine.LastOpenedUrl);
+        Assert.Equal("", Panel("InGame"));
     }
 
     [Fact]
