@@ -14,8 +14,9 @@ using GoogleMobileAds.Api;
 public class LSGGAds : MonoBehaviour {
 
     /// <summary>
-    /// Replaced by a new view on every RequestBanner; CleanBanner and HideBanner act on whichever
-    /// view was created last, so they need a prior RequestBanner that got past the banner flag.
+    /// Replaced by a new view on every RequestBanner, which destroys the old one; CleanBanner and
+    /// HideBanner act on the view created last, so they need a prior RequestBanner that got past
+    /// the banner flag.
     /// </summary>
     private BannerView bannerView;
     private InterstitialAd interstitial;
@@ -82,14 +83,17 @@ public class LSGGAds : MonoBehaviour {
     #region AD Banner
 
     /// <summary>
-    /// Each call builds a new bottom smart banner and starts loading it; the attached handlers only
-    /// log, so a failed banner is not retried.
+    /// Each call destroys the previous banner, builds a new bottom smart banner and starts loading
+    /// it; the attached handlers only log, so a failed banner is not retried.
     /// </summary>
     public void RequestBanner() {
         if (!LSValueConfigs.LSAdsConfig.m_isEnableBanner) {
             return;
         }
 
+        if (this.bannerView != null) {
+            this.bannerView.Destroy();
+        }
         // Create a smart banner at the bottom of the screen.
         this.bannerView = new BannerView(adBannerUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 
@@ -157,8 +161,8 @@ public class LSGGAds : MonoBehaviour {
     #region AD Interstitial ADS
 
     /// <summary>
-    /// Creates a fresh interstitial and starts loading it; the closed handler calls it again, so
-    /// another one is ready after an ad is shown.
+    /// Destroys the previous interstitial, creates a fresh one and starts loading it; the closed
+    /// handler calls it again, so another one is ready after an ad is shown.
     /// </summary>
     public void RequestInterstitial () {
         if (!LSValueConfigs.LSAdsConfig.m_isEnableInterstitial)
@@ -166,6 +170,9 @@ public class LSGGAds : MonoBehaviour {
             return;
         }
 
+        if (this.interstitial != null) {
+            this.interstitial.Destroy();
+        }
         // Create an interstitial.
         this.interstitial = new InterstitialAd(adInterstitialUnitId);
 

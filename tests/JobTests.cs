@@ -205,6 +205,8 @@ public class JobTests : GameTest
     {
         Boot();
         Assert.Contains("Ad shown: banner banner-unit-placeholder", Out.ToString());
+        Engine.Invoke(() => Singleton<LannoZo>.Instance.ShowAdsBanner());
+        Assert.Contains("Ad destroyed: banner banner-unit-placeholder", Out.ToString());
         Run("click video 0", "wait 0.1");
         Assert.Equal(5, Profile.TotalCoin);
         Assert.Contains("\"You Have Rewards\" \"Congratulations! You got 5 Coin\"", Panel("PopUp"));

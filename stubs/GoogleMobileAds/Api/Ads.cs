@@ -2,7 +2,7 @@
  * Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api), an ad service that can't run here.
  * A load answers in the next frame (failed for an empty unit id); Show prints what it shows and
  * raises opening, (for a video: started, rewarded) and closed in the next frame; a shown ad is no
- * longer loaded.
+ * longer loaded. Hide and Destroy print what they hide or destroy.
  */
 using System;
 using System.Threading.Tasks;
@@ -78,7 +78,7 @@ namespace GoogleMobileAds.Api
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { m_unitId = adUnitId; }
         public void LoadAd(AdRequest request) { Load(m_unitId); Console.WriteLine("Ad shown: banner " + m_unitId); }
         public void Hide() { Console.WriteLine("Ad hidden: banner " + m_unitId); }
-        public void Destroy() { m_loaded = false; }
+        public void Destroy() { m_loaded = false; Console.WriteLine("Ad destroyed: banner " + m_unitId); }
     }
 
     public class InterstitialAd : Ad
@@ -86,7 +86,7 @@ namespace GoogleMobileAds.Api
         public InterstitialAd(string adUnitId) { m_unitId = adUnitId; }
         public void LoadAd(AdRequest request) { Load(m_unitId); }
         public void Show() { Display("interstitial"); }
-        public void Destroy() { m_loaded = false; }
+        public void Destroy() { m_loaded = false; Console.WriteLine("Ad destroyed: interstitial " + m_unitId); }
     }
 
     public class RewardBasedVideoAd : Ad
