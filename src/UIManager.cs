@@ -285,6 +285,8 @@ public class UIManager : MonoBehaviour
        
         if (Application.internetReachability == NetworkReachability.NotReachable) {
             ShowDialog("No internet connection!");
+            AddAudioSrcToPlay(m_clipBttClick);
+            return;
         }
             
         
@@ -298,6 +300,7 @@ public class UIManager : MonoBehaviour
         var noInternet = Application.internetReachability == NetworkReachability.NotReachable;
         if (noInternet) {
             ShowDialog("No internet connection!");
+            return;
         }
 
         WatchVideoID = id;
