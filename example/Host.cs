@@ -98,7 +98,7 @@ public static class Host
     /// <summary>Calls that the game offers but wires to no button.</summary>
     static void Call(string name)
     {
-        var facebook = LannoZo.s_lSFacebook;
+        var facebook = LannoZo.s_lsFacebook;
         facebook.OnRequested = sent => Console.WriteLine("Facebook request answered: " + sent);
         switch (name)
         {

@@ -148,11 +148,11 @@ public class Bullet : MonoBehaviour
 
     void AddAudioSrc(AudioClip clip)
     {
-        GameObject object1 = new GameObject();
-        AudioSource source = object1.AddComponent<AudioSource>();
+        GameObject audioObj = new GameObject();
+        AudioSource source = audioObj.AddComponent<AudioSource>();
         source.clip = clip;
         source.Play();
-        Destroy(object1, 1.5f);
+        Destroy(audioObj, 1.5f);
     }
 
     void OnDestroy()

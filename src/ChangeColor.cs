@@ -43,7 +43,7 @@ public class ChangeColor : MonoBehaviour
         }
     }
 
-    public void ChangeCololCall()
+    public void ChangeColorCall()
     {
         Color color = m_colors[Random.Range(0, m_colors.Count)];
         while (m_colorTarget == color && m_colors.Exists(c => c != color))

@@ -14,7 +14,7 @@ public struct GameInfo {
 }
 public struct FbConfig {
     public string m_appID;
-    public string m_sectetID;
+    public string m_secretID;
     public string m_fanpageLink;
     public string m_shareLink;
     public string m_shareImage;

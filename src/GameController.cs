@@ -116,7 +116,7 @@ public class GameController : MonoBehaviour
             }
             m_mainPlayer = Instantiate(m_mainPlayerPrefab, Vector2.zero, Quaternion.identity);
             m_player = m_mainPlayer.transform.GetChild(0).GetComponent<Player>();
-            PlayerProfile.Instance.IsTutotrialOn = false;
+            PlayerProfile.Instance.IsTutorialOn = false;
             
         }
     }
@@ -142,7 +142,7 @@ public class GameController : MonoBehaviour
         {
             Destroy(m_goOpponentCurrent);
         }
-        m_changeColor.ChangeCololCall();
+        m_changeColor.ChangeColorCall();
         IsCanShoot = true;
         IsCanSpawnNewOpponent = true;
         PlayerProfile.Instance.NumBullet = PlayerProfile.Instance.MaxBullet;
@@ -161,7 +161,7 @@ public class GameController : MonoBehaviour
         m_player = m_mainPlayer.transform.GetChild(0).GetComponent<Player>();
         UIManager.Instance.OnUIInGame();
         PlayerProfile.Instance.NumGamePlayed++;
-        if(PlayerProfile.Instance.IsTutotrialOn)
+        if(PlayerProfile.Instance.IsTutorialOn)
         {
             IsTutorialInProcess = true;
             SpawnOpponentTutorial();
@@ -225,9 +225,9 @@ public class GameController : MonoBehaviour
         m_goOpponentCurrent.GetComponent<Opponent>().MoveToTarget(m_endPoint.position);
     }
 
-    IEnumerator SpawnNewOpponent(float timeWaitting = 0)
+    IEnumerator SpawnNewOpponent(float timeWaiting = 0)
     {
-        yield return new WaitForSeconds(timeWaitting);
+        yield return new WaitForSeconds(timeWaiting);
         Debug.Log("Opponent Level ::: "+ OppLevel);
         if(OppLevel >= m_opponentLevelsInfo.Count)
         {
@@ -306,7 +306,7 @@ public class GameController : MonoBehaviour
     {
         PlayerProfile.Instance.NewScore += score;
         UIManager.Instance.UpdateScoreUI();
-        m_changeColor.ChangeCololCall();
+        m_changeColor.ChangeColorCall();
         IsCanShoot = false;
     }
 
@@ -341,10 +341,10 @@ public class GameController : MonoBehaviour
 
     public void GameOverCalling(float timeWait)
     {
-        StartCoroutine(WaittingGameOver(timeWait));
+        StartCoroutine(WaitingGameOver(timeWait));
     }
 
-    IEnumerator WaittingGameOver(float timeWait)
+    IEnumerator WaitingGameOver(float timeWait)
     {
         yield return new WaitForSeconds(timeWait);
         OnGameOver();

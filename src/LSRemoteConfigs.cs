@@ -89,7 +89,7 @@ public class LSRemoteConfigs {
 
         FbConfig fbConfig;
         fbConfig.m_appID = FirebaseRemoteConfig.GetValue("fb_app_id").StringValue;
-        fbConfig.m_sectetID = FirebaseRemoteConfig.GetValue("fb_secret_id").StringValue;
+        fbConfig.m_secretID = FirebaseRemoteConfig.GetValue("fb_secret_id").StringValue;
         fbConfig.m_fanpageLink = FirebaseRemoteConfig.GetValue("fb_fanpage_link").StringValue;
         fbConfig.m_shareLink = FirebaseRemoteConfig.GetValue("fb_share_link").StringValue;
         fbConfig.m_shareImage = FirebaseRemoteConfig.GetValue("fb_share_img").StringValue;
@@ -124,15 +124,15 @@ public class LSRemoteConfigs {
         IGPConfig igpConfig;
         igpConfig.m_igpID = (int)FirebaseRemoteConfig.GetValue(platformParam + "igp_id").LongValue;
         igpConfig.m_listGame = new List<IGPGameInfo>();
-        int igpGameCOunt = (int)FirebaseRemoteConfig.GetValue(platformParam + "igp_numgame").LongValue;
-        var gameNameKs = FirebaseRemoteConfig.GetKeysByPrefix(platformParam + "igp_game_name");
+        int igpGameCount = (int)FirebaseRemoteConfig.GetValue(platformParam + "igp_numgame").LongValue;
+        var gameNameKS = FirebaseRemoteConfig.GetKeysByPrefix(platformParam + "igp_game_name");
         var gameBannerKS = FirebaseRemoteConfig.GetKeysByPrefix(platformParam + "igp_game_banner");
         var gameLinkKS = FirebaseRemoteConfig.GetKeysByPrefix(platformParam + "igp_game_link");
         // When the count is larger than the number of prefixed keys, StrOfIndex returns an empty
         // key for the missing positions.
-        for (int i = 0; i < igpGameCOunt; ++i) {
+        for (int i = 0; i < igpGameCount; ++i) {
             IGPGameInfo igpGameInfo;
-            igpGameInfo.m_gameName = FirebaseRemoteConfig.GetValue(StrOfIndex(gameNameKs, i)).StringValue;
+            igpGameInfo.m_gameName = FirebaseRemoteConfig.GetValue(StrOfIndex(gameNameKS, i)).StringValue;
             igpGameInfo.m_gameBanner = FirebaseRemoteConfig.GetValue(StrOfIndex(gameBannerKS, i)).StringValue;
             igpGameInfo.m_gameLink = FirebaseRemoteConfig.GetValue(StrOfIndex(gameLinkKS, i)).StringValue;
             igpConfig.m_listGame.Add(igpGameInfo);
@@ -142,14 +142,14 @@ public class LSRemoteConfigs {
         // new zeroes the struct so the list fields can be assigned one at a time.
         IAPPack iapInfo = new IAPPack();
         iapInfo.m_listConsumablePack = new List<IAPConsumablePack>();
-        var numIAPconsumablne = (int)FirebaseRemoteConfig.GetValue(platformParam + "iap_consumable_num_pack").LongValue;
+        var numIAPPack = (int)FirebaseRemoteConfig.GetValue(platformParam + "iap_consumable_num_pack").LongValue;
         var idIAP_S = FirebaseRemoteConfig.GetKeysByPrefix(platformParam + "iap_consumable_id_pack");
         var amountIAP_S = FirebaseRemoteConfig.GetKeysByPrefix(platformParam + "iap_consumable_amount_pack");
         var discountIAP_S = FirebaseRemoteConfig.GetKeysByPrefix(platformParam + "iap_consumable_discount_pack");
 
         // Same lookup by position as the cross-promotion games; each pack reads its id, amount and
         // discount from the i-th key of the matching list.
-        for (int i = 0; i < numIAPconsumablne; ++i) {
+        for (int i = 0; i < numIAPPack; ++i) {
             IAPConsumablePack info;
             info.m_idPack = FirebaseRemoteConfig.GetValue(StrOfIndex(idIAP_S, i)).StringValue;
             // Amount and discount are read as double and narrowed to float.
@@ -160,12 +160,12 @@ public class LSRemoteConfigs {
         }
 
         iapInfo.m_listNonConsumablePack = new List<IAPNonConsumablePack>();
-        // The consumable count variable is reused for the non-consumable pack count.
-        numIAPconsumablne = (int)FirebaseRemoteConfig.GetValue(platformParam + "iap_nonconsumable_num_pack").LongValue;
+        // The same count variable is reused for the non-consumable packs.
+        numIAPPack = (int)FirebaseRemoteConfig.GetValue(platformParam + "iap_nonconsumable_num_pack").LongValue;
         var idIAPnon_S = FirebaseRemoteConfig.GetKeysByPrefix(platformParam + "iap_nonconsumable_id_pack");
         var amountIAPnon_S = FirebaseRemoteConfig.GetKeysByPrefix(platformParam + "iap_nonconsumable_amount_pack");
 
-        for (int i = 0; i < numIAPconsumablne; ++i) {
+        for (int i = 0; i < numIAPPack; ++i) {
             IAPNonConsumablePack info;
             info.m_idPack = FirebaseRemoteConfig.GetValue(StrOfIndex(idIAPnon_S, i)).StringValue;
             info.m_amount = (float)FirebaseRemoteConfig.GetValue(StrOfIndex(amountIAPnon_S, i)).DoubleValue;

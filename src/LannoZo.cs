@@ -9,8 +9,8 @@ using System;
 public class LannoZo : Singleton<LannoZo>
 {
     public static LSRemoteConfigs   s_lsRemoteConfigs;
-    public static LSGGAds           s_lSGGAds;
-    public static LSFacebook        s_lSFacebook;
+    public static LSGGAds           s_lsGGAds;
+    public static LSFacebook        s_lsFacebook;
 
     void Start()
     {
@@ -18,7 +18,7 @@ public class LannoZo : Singleton<LannoZo>
     }
 
     /// <summary>
-    /// s_lSFacebook is created here, before ConfigInitReady can use it in InitializeValue.
+    /// s_lsFacebook is created here, before ConfigInitReady can use it in InitializeValue.
     /// </summary>
     private void Initialize()
     {
@@ -26,19 +26,19 @@ public class LannoZo : Singleton<LannoZo>
         s_lsRemoteConfigs.InitializeFirebase();
         s_lsRemoteConfigs.ConfigReady = ConfigInitReady;
         
-        s_lSFacebook = new LSFacebook();
-        s_lSFacebook.InitializeFB();
+        s_lsFacebook = new LSFacebook();
+        s_lsFacebook.InitializeFB();
     }
 
     /// <summary>
-    /// s_lSGGAds stays null until this runs, so the ad methods below throw a NullReferenceException
+    /// s_lsGGAds stays null until this runs, so the ad methods below throw a NullReferenceException
     /// if they are called earlier.
     /// </summary>
     public void ConfigInitReady()
     {
-        s_lSGGAds = new LSGGAds();
-        s_lSGGAds.InitializeID(LSValueConfigs.LSAdsConfig.m_appID, LSValueConfigs.LSAdsConfig.m_bannerUnit, LSValueConfigs.LSAdsConfig.m_interstitialUnit, LSValueConfigs.LSAdsConfig.m_videoUnit);
-        s_lSFacebook.InitializeValue();
+        s_lsGGAds = new LSGGAds();
+        s_lsGGAds.InitializeID(LSValueConfigs.LSAdsConfig.m_appID, LSValueConfigs.LSAdsConfig.m_bannerUnit, LSValueConfigs.LSAdsConfig.m_interstitialUnit, LSValueConfigs.LSAdsConfig.m_videoUnit);
+        s_lsFacebook.InitializeValue();
     }
 
     /// <summary>
@@ -46,7 +46,7 @@ public class LannoZo : Singleton<LannoZo>
     /// </summary>
     public void InitFromOnStart()
     {
-        s_lSGGAds.InitializeGGAds();
+        s_lsGGAds.InitializeGGAds();
     }
 
     public void ShowConfigTest()
@@ -57,35 +57,35 @@ public class LannoZo : Singleton<LannoZo>
 
     public void ShowAdsBanner()
     {
-        s_lSGGAds.RequestBanner();
+        s_lsGGAds.RequestBanner();
     }
 
     public void HideAdsBanner()
     {
-        s_lSGGAds.HideBanner();
+        s_lsGGAds.HideBanner();
     }
 
     public void ShowAdsInterstitial()
     {
-        s_lSGGAds.ShowInterstitialAd();
+        s_lsGGAds.ShowInterstitialAd();
     }
 
     public void ShowAdsVideo()
     {
-        s_lSGGAds.ShowRewardBaseVideo();
+        s_lsGGAds.ShowRewardBaseVideo();
     }
 
     /// <summary>
     /// Assigning replaces any earlier callback instead of adding another one.
     /// </summary>
-    public void AddCallBackVideoRewaded(Action<string, double> func)
+    public void AddCallBackVideoRewarded(Action<string, double> func)
     {
-        s_lSGGAds.OnVideoRewarded = func;
+        s_lsGGAds.OnVideoRewarded = func;
     }
 
     public void AddCallBackVideoLoadState(Action<bool> func)
     {
-        s_lSGGAds.OnVideoLoadState = func;
+        s_lsGGAds.OnVideoLoadState = func;
     }
 
 }

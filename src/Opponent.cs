@@ -53,10 +53,10 @@ public class Opponent : MonoBehaviour
 
     public void CloseOpponent()
     {
-        StartCoroutine(WailtCloseOpponent());
+        StartCoroutine(WaitCloseOpponent());
     }
 
-    IEnumerator WailtCloseOpponent()
+    IEnumerator WaitCloseOpponent()
     {
         yield return new WaitForSeconds(0.3f);
         m_isClosing = true;

@@ -60,7 +60,7 @@ public class PlayerProfile : MonoBehaviour {
         }
     }
 
-    public bool IsTutotrialOn
+    public bool IsTutorialOn
     {
         get { return m_isTutorialOn; }
         set

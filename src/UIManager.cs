@@ -70,7 +70,7 @@ public class UIManager : MonoBehaviour
             m_spBulletList.Add(m_goBulletContent.transform.GetChild(i).GetComponent<Image>());
         }
         UpdateWeaponEquipped();
-        m_isNewGun = PlayerProfile.Instance.IsTutotrialOn;
+        m_isNewGun = PlayerProfile.Instance.IsTutorialOn;
         m_gameoverCount = 0;
         OnUIMainGame();
         LSDebug.Log("LS Game Core", "Init New Scene");
@@ -291,8 +291,8 @@ public class UIManager : MonoBehaviour
             
         
         AddAudioSrcToPlay(m_clipBttClick);
-        LannoZo.s_lSFacebook.OnShared = isShared => LSDebug.Log("LS Game Core", "Share result: " + isShared);
-        LannoZo.s_lSFacebook.CallShare();
+        LannoZo.s_lsFacebook.OnShared = isShared => LSDebug.Log("LS Game Core", "Share result: " + isShared);
+        LannoZo.s_lsFacebook.CallShare();
     }
 
     public void WatchVideoAdsBttOnClick(int id) {
@@ -307,7 +307,7 @@ public class UIManager : MonoBehaviour
 
         LSDebug.Log("LS Game Core", "Call Show Video Ads");
         Singleton<LannoZo>.Instance.ShowAdsVideo();
-        Singleton<LannoZo>.Instance.AddCallBackVideoRewaded(CallbackAdsVideo);
+        Singleton<LannoZo>.Instance.AddCallBackVideoRewarded(CallbackAdsVideo);
     }
 
 	public void CallbackAdsVideo(string type, double reward)

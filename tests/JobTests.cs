@@ -225,7 +225,7 @@ public class JobTests : GameTest
         Run("wait 6");
         Assert.Equal(150, Profile.TotalCoin);
         Assert.Equal(5, Profile.HiScore);
-        Assert.False(Profile.IsTutotrialOn);
+        Assert.False(Profile.IsTutorialOn);
         Assert.Equal(2, Profile.SkinIdEquipped);
         Assert.Equal(WeaponSkinStt.ACTIVED, Profile.GetSkin(0));
         Assert.Equal(WeaponSkinStt.SELECTED, Profile.GetSkin(2));
