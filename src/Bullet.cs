@@ -52,13 +52,13 @@ public class Bullet : MonoBehaviour
     private void OnCollisionEnter2D(Collision2D other) {
         if (other.gameObject.CompareTag("Gate"))
         {
-            GameObject point = Instantiate(m_hitPaintPrefab, gameObject.transform.position, Quaternion.identity);
+            Instantiate(m_hitPaintPrefab, gameObject.transform.position, Quaternion.identity);
             GameController.Instance.CameraShakeOn();
             Destroy(gameObject);
         }
         if (other.gameObject.CompareTag("Brick"))
         {
-            GameObject point = Instantiate(m_hitDrillAir, other.gameObject.transform.position, Quaternion.identity);
+            Instantiate(m_hitDrillAir, other.gameObject.transform.position, Quaternion.identity);
             AddAudioSrc(m_clipHitObs);
             Destroy(other.gameObject);
             Destroy(gameObject);
@@ -137,7 +137,7 @@ public class Bullet : MonoBehaviour
         }
         else if (collision.gameObject.CompareTag("Coin"))
         {
-            GameObject item = Instantiate(m_pickUpStar, collision.gameObject.transform.position, Quaternion.identity);
+            Instantiate(m_pickUpStar, collision.gameObject.transform.position, Quaternion.identity);
             GameController.Instance.AddCoin(GameDefine.COIN_ITEM);
             GameObject point = Instantiate(m_pointEffectPrefab, collision.gameObject.transform.position, Quaternion.identity);
             point.GetComponent<PointEffect>().SetCoinItem();

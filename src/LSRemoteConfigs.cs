@@ -75,10 +75,9 @@ public class LSRemoteConfigs {
     /// LSValueConfigs, so readers only ever see a complete set for each group.
     /// </summary>
     public void InitializeData () {
-        string platformParam = string.Empty;
-            // Platform-specific keys always get the "android_" prefix here; unprefixed keys are
-            // shared.
-            platformParam = "android_";
+        // Platform-specific keys always get the "android_" prefix here; unprefixed keys are
+        // shared.
+        string platformParam = "android_";
         // Declared without new, so C# requires every field to be assigned before the struct is
         // copied out; a field added to a struct must also be read here.
         GameInfo gameInfo;

@@ -57,7 +57,7 @@ public class Player : MonoBehaviour {
             if (Input.mousePosition.y > Screen.height - 200)
                 return;
 
-            Vector2 direction = (Vector2)((m_point.transform.position - m_target.transform.position).normalized);
+            Vector2 direction = (m_point.transform.position - m_target.transform.position).normalized;
             m_moveToLeft = !m_moveToLeft;
 
             m_rigidbody.velocity = Vector2.zero;
@@ -65,8 +65,7 @@ public class Player : MonoBehaviour {
             m_rigidbody.AddForce(direction * m_forceValue);
             m_rigidbody.angularVelocity = 0f;
 
-            var test = -direction.x;
-            m_rigidbody.AddTorque(test * m_torqueValue);
+            m_rigidbody.AddTorque(-direction.x * m_torqueValue);
             var bullet = Instantiate(m_prefabBullets[PlayerProfile.Instance.SkinIdEquipped], m_target.transform.position, Quaternion.identity);
             bullet.GetComponent<Bullet>().Shooting(direction * -1);
             GameController.Instance.AddNumBullet(-1);

@@ -115,7 +115,7 @@ public class PlayerProfile : MonoBehaviour {
 
         m_hiScore = PlayerPrefs.GetInt("hiscore",0);
         m_totalCoin = PlayerPrefs.GetInt("coin", 0);
-        m_isTutorialOn = PlayerPrefs.GetInt("totorial",1) == 1 ? true : false;
+        m_isTutorialOn = PlayerPrefs.GetInt("totorial",1) == 1;
 
         m_skins[0] = (WeaponSkinStt) PlayerPrefs.GetInt("unlockitem" + 0, 2);
 

@@ -297,8 +297,7 @@ public class UIManager : MonoBehaviour
 
     public void WatchVideoAdsBttOnClick(int id) {
         AddAudioSrcToPlay(m_clipBttClick);
-        var noInternet = Application.internetReachability == NetworkReachability.NotReachable;
-        if (noInternet) {
+        if (Application.internetReachability == NetworkReachability.NotReachable) {
             ShowDialog("No internet connection!");
             return;
         }
