@@ -37,7 +37,7 @@ public class LoadingEffect : MonoBehaviour
 
     void Update()
     {
-        m_textLoadInProgress.text = (int)(m_imageLoadInProgress.fillAmount * 100) + "%";
+        m_textLoadInProgress.text = (int)(m_imageLoadInProgress.fillAmount * MAX_LOADING_VALUE) + "%";
 
         if(m_isLoading) {
             // m_timeRemaining runs from 0 to 1 over m_loadingSpeed seconds as the Lerp factor;

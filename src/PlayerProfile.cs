@@ -46,7 +46,7 @@ public class PlayerProfile : MonoBehaviour {
         get { return m_totalCoin; }
         set { 
             m_totalCoin = value;
-            PlayerPrefs.SetInt("coin", m_totalCoin);
+            PlayerPrefs.SetInt(GameDefine.KEY_COIN, m_totalCoin);
         }
     }
 
@@ -56,7 +56,7 @@ public class PlayerProfile : MonoBehaviour {
         set
         {
             m_hiScore = value;
-            PlayerPrefs.SetInt("hiscore", m_hiScore);
+            PlayerPrefs.SetInt(GameDefine.KEY_HISCORE, m_hiScore);
         }
     }
 
@@ -66,7 +66,7 @@ public class PlayerProfile : MonoBehaviour {
         set
         {
             m_isTutorialOn = value;
-            PlayerPrefs.SetInt("totorial", m_isTutorialOn ? 1 : 0);
+            PlayerPrefs.SetInt(GameDefine.KEY_TUTORIAL, m_isTutorialOn ? 1 : 0);
         }
     }
 
@@ -78,7 +78,7 @@ public class PlayerProfile : MonoBehaviour {
             m_skins = value;
             for (int i = 0; i < m_skins.Length; i++)
             {
-                PlayerPrefs.SetInt("unlockitem" + i, (int)m_skins[i]);
+                PlayerPrefs.SetInt(GameDefine.KEY_UNLOCK_ITEM + i, (int)m_skins[i]);
                 Debug.Log("Skin Set: "+m_skins[i]);
             }
         }
@@ -89,7 +89,7 @@ public class PlayerProfile : MonoBehaviour {
     }
     public void SetSkin(int id, WeaponSkinStt stt) {
         m_skins[id] = stt;
-        PlayerPrefs.SetInt("unlockitem" + id, (int)m_skins[id]);
+        PlayerPrefs.SetInt(GameDefine.KEY_UNLOCK_ITEM + id, (int)m_skins[id]);
     }
 
     
@@ -99,7 +99,7 @@ public class PlayerProfile : MonoBehaviour {
         set
         {
             m_skinIdEquipped = value;
-            PlayerPrefs.SetInt("skinequipped", m_skinIdEquipped);
+            PlayerPrefs.SetInt(GameDefine.KEY_SKIN_EQUIPPED, m_skinIdEquipped);
         }
     }
 
@@ -113,18 +113,18 @@ public class PlayerProfile : MonoBehaviour {
         Coin = 0;
         NewCoin = 0;
 
-        m_hiScore = PlayerPrefs.GetInt("hiscore",0);
-        m_totalCoin = PlayerPrefs.GetInt("coin", 0);
-        m_isTutorialOn = PlayerPrefs.GetInt("totorial",1) == 1;
+        m_hiScore = PlayerPrefs.GetInt(GameDefine.KEY_HISCORE,0);
+        m_totalCoin = PlayerPrefs.GetInt(GameDefine.KEY_COIN, 0);
+        m_isTutorialOn = PlayerPrefs.GetInt(GameDefine.KEY_TUTORIAL,1) == 1;
 
-        m_skins[0] = (WeaponSkinStt) PlayerPrefs.GetInt("unlockitem" + 0, 2);
+        m_skins[0] = (WeaponSkinStt) PlayerPrefs.GetInt(GameDefine.KEY_UNLOCK_ITEM + 0, (int)WeaponSkinStt.SELECTED);
 
         for (int i = 1; i < m_skins.Length; i++)
         {
-            m_skins[i] = (WeaponSkinStt) PlayerPrefs.GetInt("unlockitem" + i);
+            m_skins[i] = (WeaponSkinStt) PlayerPrefs.GetInt(GameDefine.KEY_UNLOCK_ITEM + i);
             Debug.Log("Skin Get: "+m_skins[i]);
         }
 
-        m_skinIdEquipped = PlayerPrefs.GetInt("skinequipped", 0);
+        m_skinIdEquipped = PlayerPrefs.GetInt(GameDefine.KEY_SKIN_EQUIPPED, 0);
     }
 }

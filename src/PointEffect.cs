@@ -13,17 +13,17 @@ public class PointEffect : MonoBehaviour
     {
         GameController.Instance.AddScore(point);
 
-        if (point <= 2)
+        if (point <= GameDefine.LUCKY_SCORE)
         {
-            m_txtPoint.text = "+" + point +" GREAT";
+            m_txtPoint.text = "+" + point + " " + GameDefine.LUCKY_SCORE_TXT;
             m_txtPoint.color = new Color(212.0f/255.0f,96.0f/255.0f,54.0f/255.0f);
-        } else if (point <= 5)
+        } else if (point <= GameDefine.GREAT_SCORE)
         {
-            m_txtPoint.text = "+" + point + " SWISH";
+            m_txtPoint.text = "+" + point + " " + GameDefine.GREAT_SCORE_TXT;
             m_txtPoint.color = new Color(227f/255.0f,227f/255.0f,227f/255.0f);
         } else
         {
-            m_txtPoint.text = "+" + point + " PERFECT";
+            m_txtPoint.text = "+" + point + " " + GameDefine.SWISH_SCORE_TXT;
             m_txtPoint.color = new Color(69f/255f,200f/255f,145f/255f);
         }
     }
@@ -32,19 +32,19 @@ public class PointEffect : MonoBehaviour
     {
         if (type == BULLET_TYPE.GREEN_BULLET)
         {
-            m_txtPoint.text = "+"+2;
+            m_txtPoint.text = "+" + GameDefine.GREEN_BULLET;
             m_txtPoint.color = Color.green;
         }
         else
         {
-            m_txtPoint.text = "+"+5;
+            m_txtPoint.text = "+" + GameDefine.PINK_BULLET;
             m_txtPoint.color = Color.magenta;
         }
     }
 
     public void SetCoinItem()
     {
-        m_txtPoint.text = "+" + 5;
+        m_txtPoint.text = "+" + GameDefine.COIN_ITEM;
         m_txtPoint.color = Color.yellow;
     }
 }

@@ -138,12 +138,12 @@ public class UIManager : MonoBehaviour
         m_txtCoinEndGame.text = "" + PlayerProfile.Instance.TotalCoin;
 
         if(GameController.Instance.GameOverInfo == GameOverMode.NO_GUNS) {
-            m_txtGameOver.text = "No Guns";
-            m_txtReviceDescription.text = "Get new Gun to Revive";
+            m_txtGameOver.text = GameDefine.NO_GUNS_TXT;
+            m_txtReviceDescription.text = GameDefine.NO_GUNS_DES_TXT;
         }
         else{
-            m_txtGameOver.text = "No Bullets";
-            m_txtReviceDescription.text = "+5 Bullets to Revive";
+            m_txtGameOver.text = GameDefine.NO_BULLETS_TXT;
+            m_txtReviceDescription.text = GameDefine.NO_BULLETS_DES_TXT;
         }
 
         AddAudioSrcToPlay(m_clipEndGame);
@@ -178,7 +178,7 @@ public class UIManager : MonoBehaviour
 
     IEnumerator WaitOpenRatePopup() {
         yield return new WaitForSeconds(.7f);
-        m_panelPopup.SetContent("Are you having fun?", "Show Us how much you love and give it 5 Starts!", true, RateBttOnClick);
+        m_panelPopup.SetContent(GameDefine.RATE_POPUP_TITLE, GameDefine.RATE_POPUP_CONTENT, true, RateBttOnClick);
         m_panelPopup.OpenPopUp();
     }
 
@@ -330,9 +330,9 @@ public class UIManager : MonoBehaviour
 	}
 
     public void BuyRevice() {
-        if (PlayerProfile.Instance.TotalCoin >= 15)
+        if (PlayerProfile.Instance.TotalCoin >= GameDefine.AMOUNT_REVICE)
         {
-            PlayerProfile.Instance.TotalCoin -= 15;
+            PlayerProfile.Instance.TotalCoin -= GameDefine.AMOUNT_REVICE;
             AddAudioSrcToPlay(m_clipContinueGame);
             GameController.Instance.OnGameContinue();
         }
