@@ -22,7 +22,7 @@ public class LSGGAds : MonoBehaviour {
     private InterstitialAd interstitial;
     /// <summary>
     /// Holds the SDK's shared RewardBasedVideoAd.Instance and is set only in
-    /// InitializeRewardedVideo, which RequestRewardBasedVideo and ShowRewardBaseVideo rely on
+    /// InitializeRewardedVideo, which RequestRewardBasedVideo and ShowRewardBasedVideo rely on
     /// having run.
     /// </summary>
     private RewardBasedVideoAd rewardBasedVideo;
@@ -351,7 +351,7 @@ public class LSGGAds : MonoBehaviour {
     /// Shows only a loaded video; if none is loaded the call does nothing, and OnVideoLoadState
     /// tells the game when one is ready.
     /// </summary>
-    public void ShowRewardBaseVideo()
+    public void ShowRewardBasedVideo()
     {
         if (!LSValueConfigs.LSAdsConfig.m_isEnableVideo)
         {

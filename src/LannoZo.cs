@@ -72,7 +72,7 @@ public class LannoZo : Singleton<LannoZo>
 
     public void ShowAdsVideo()
     {
-        s_lsGGAds.ShowRewardBaseVideo();
+        s_lsGGAds.ShowRewardBasedVideo();
     }
 
     /// <summary>
