@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One short test a job of ../shared/jobs.md, played through the example's scenes.</summary>
+/// <summary>One short test for each thing the game does, played through the example's scenes.</summary>
 public class JobTests : GameTest
 {
     [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the Google Mobile Ads SDK's load-failure event arguments (moved here from src/).
+// Stand-in for the Google Mobile Ads SDK's load-failure event arguments.
 using System;
 
 namespace GoogleMobileAds.Api{
