@@ -282,15 +282,13 @@ public class UIManager : MonoBehaviour
     }
 
     public void ShareBttOnClick() {
-       
+        AddAudioSrcToPlay(m_clipBttClick);
         if (Application.internetReachability == NetworkReachability.NotReachable) {
             ShowDialog("No internet connection!");
-            AddAudioSrcToPlay(m_clipBttClick);
             return;
         }
             
         
-        AddAudioSrcToPlay(m_clipBttClick);
         LannoZo.s_lsFacebook.OnShared = isShared => LSDebug.Log("LS Game Core", "Share result: " + isShared);
         LannoZo.s_lsFacebook.CallShare();
     }
